@@ -58,7 +58,7 @@ public static class Scenes
             Make("Lock" + level, levelPanel);
         ui.ExitPnl = Make("ExitPanel", null, false);
         ui.MyCamera = Make("Main Camera").AddComponent<Camera>();
-        ui.points = Enumerable.Range(0, Buses).Select(i => Make("Point" + i, null, true, 10 * i).transform).ToArray();
+        ui.points = Enumerable.Range(0, Buses).Select(i => Make("Point" + i, null, true, 10 * (i + 1)).transform).ToArray();
         ui.SoundImage = new[] { new Sprite { name = "SoundOn" }, new Sprite { name = "SoundOff" } };
     }
 

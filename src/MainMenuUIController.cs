@@ -165,6 +165,7 @@ public class MainMenuUIController : MonoBehaviour
  
     public void yes()
     {
+        Quit();
     }
  
     public void No()
