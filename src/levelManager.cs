@@ -8,6 +8,7 @@ public class levelManager : MonoBehaviour
 
         // Enables the child for the selected level; level 1 is child 0.
         transform.GetChild(GameManager.instance.getSelectedLevel()-1).gameObject.SetActive(true);
+        Bus[GameManager.instance.getSelectedBus()].SetActive(true);
         
     }
   
