@@ -20,10 +20,10 @@ while ((line = Console.ReadLine()) != null)
     }
     else if (words[0] == "wait" && words.Length == 2 && float.TryParse(words[1], out float seconds))
         Engine.Play(seconds);
-    else if (words.Length < 2 || !GameObject.Find(words[0]))
+    else if (words.Length < 2 || GameObject.Find(words[0]) is not { } target)
         Console.WriteLine("no active object " + words[0]);
     else
-        GameObject.Find(words[0]).SendMessage(words[1], words.Length < 3 ? null : Argument(words[2]));
+        target.SendMessage(words[1], words.Length < 3 ? null : Argument(words[2]));
 }
 
 // A number goes as an int, the name of an active object as its Collider, other text as text.

@@ -217,14 +217,15 @@ public class GameObject : Object
 
     public GameObject gameObject => this;
     public bool activeSelf => active;
-    public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+    public bool activeInHierarchy => active && parentActive;
+    bool parentActive => transform.parent == null || transform.parent.gameObject.activeInHierarchy;
 
     public void SetActive(bool value)
     {
         if (active == value)
             return;
         active = value;
-        if (transform.parent == null || transform.parent.gameObject.activeInHierarchy)
+        if (parentActive)
             Engine.Activate(this, value);
     }
 
