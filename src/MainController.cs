@@ -111,6 +111,9 @@ public class MainController : MonoBehaviour {
         transform.GetChild(0).gameObject.SetActive(true);
 
         sceneLoadTask = SceneManager.LoadSceneAsync(nextScene);
+        // The scene being loaded is current from here, so a Switch during loading is compared
+        // against it and a newer request starts another cycle once this one runs.
+        currentScene = nextScene;
 
         scenState = eSceneState.Load;
 
@@ -156,9 +159,6 @@ public class MainController : MonoBehaviour {
     {
 
       
-            // The current scene is updated only after load and unload finish, so a Switch during
-            // loading is compared against the old scene.
-            currentScene = nextScene;
 
             scenState = eSceneState.Ready;
         

@@ -46,6 +46,12 @@ public class MenuTests
         MainController.Switch("Skyline");
         Engine.Play(0.5f);
         Assert.Same(bus, GameObject.Find("Bus"));
+
+        MainController.Switch("MainScene");
+        Engine.Play(3 * Engine.FrameTime);
+        MainController.Switch("freeMode");
+        Engine.Play(0.5f);
+        Assert.Equal("freeMode", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
