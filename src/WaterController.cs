@@ -30,11 +30,12 @@ public class WaterController : MonoBehaviour {
 
     /// <summary>
     /// Only an object tagged Player is handled, and it must carry the car controller; controls
-    /// stop, then the level fails after 3 seconds.
+    /// stop, then the level fails after 3 seconds. A car whose controls already stopped is not
+    /// handled again.
     /// </summary>
     private void OnTriggerEnter(Collider Enter)
     {
-        if (Enter.gameObject.tag == "Player")
+        if (Enter.gameObject.tag == "Player" && Enter.gameObject.GetComponent<RCCCarControllerV2>().enabled)
         {
             Enter.gameObject.GetComponent<RCCCarControllerV2>().enabled =false;
             Instantiate(waterSplash, Enter.gameObject.transform.position,Quaternion.identity);

@@ -88,6 +88,8 @@ public class LevelTests
         water.SendMessage("OnTriggerEnter", bus.GetComponent<Collider>());
         Assert.False(bus.GetComponent<RCCCarControllerV2>().enabled);
         Assert.Equal(bus.transform.position, GameObject.Find("Splash(Clone)").transform.position);
+        water.SendMessage("OnTriggerEnter", bus.GetComponent<Collider>());
+        Assert.Single(Engine.Objects, o => o.name == "Splash(Clone)");
         Engine.Play(2.9f);
         Assert.False(Shown(ui, 1));
         Engine.Play(0.2f);
