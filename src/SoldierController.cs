@@ -4,7 +4,7 @@ public class SoldierController : MonoBehaviour {
 
     public List<GameObject> soldier;
 
-    Transform[] temp;
+    Transform[] targets;
 
 	// Use this for initialization
 	void Start () {
@@ -44,20 +44,20 @@ public class SoldierController : MonoBehaviour {
     /// The targets are kept so run knows how many soldiers to activate.
     /// </summary>
     public void setTarget(params Transform[] t){
-        temp = t;
-        for (int i = 0; i < temp.Length; ++i)
+        targets = t;
+        for (int i = 0; i < targets.Length; ++i)
         {
-            soldier[i].gameObject.GetComponent<AI>().setTarget(temp[i]);
+            soldier[i].gameObject.GetComponent<AI>().setTarget(targets[i]);
         }
         Debug.Log("Target set");
      }
 
     /// <summary>
-    /// setTarget must be called first, otherwise temp has no value.
+    /// setTarget must be called first, otherwise targets has no value.
     /// </summary>
     public void run(){
         Debug.Log("Run Called");
-        for (int i = 0; i < temp.Length; ++i)
+        for (int i = 0; i < targets.Length; ++i)
         {
             soldier[i].gameObject.SetActive(true);
         }
